@@ -1,6 +1,7 @@
 // The host's part of the engine: builds the two scenes in code, as the scene files would hold them, and
 // turns commands into touches, clicks and keys. Missing art is blank placeholder sprites named for what
 // they show.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -74,7 +75,7 @@ public static class Host
 		// The neighbours are the regions around, diagonals included.
 		for (int i = 0; i < s_Regions.Length; i++)
 		{
-			System.Collections.Generic.List<GameObject> around = new System.Collections.Generic.List<GameObject>();
+			List<GameObject> around = new List<GameObject>();
 			for (int j = 0; j < s_Regions.Length; j++)
 			{
 				if (j != i && System.Math.Abs(j % Columns - i % Columns) <= 1 && System.Math.Abs(j / Columns - i / Columns) <= 1)

@@ -16,16 +16,16 @@ public static class Program
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			int a = words.Length > 1 && int.TryParse(words[1], out int first) ? first : -1;
-			int b = words.Length > 2 && int.TryParse(words[2], out int second) ? second : -1;
+			float a = words.Length > 1 && float.TryParse(words[1], out float first) ? first : float.NaN;
+			float b = words.Length > 2 && float.TryParse(words[2], out float second) ? second : float.NaN;
 			bool inGame = Host.s_GameManager != null;
 			string command = words.Length > 0 ? words[0] : "";
 
-			if (command == "players" && !inGame && a >= 2 && a <= 8) Host.Players(a);
+			if (command == "players" && !inGame && a >= 2 && a <= 8) Host.Players((int)a);
 			else if (command == "start" && !inGame) Host.s_Menu.StartGame();
-			else if (command == "tap" && inGame && a >= 0 && a < Host.Columns && b >= 0 && b < Host.Rows) Host.Tap(a, b);
+			else if (command == "tap" && inGame && a >= 0 && a < Host.Columns && b >= 0 && b < Host.Rows) Host.Tap((int)a, (int)b);
 			else if (command == "end" && inGame) Host.s_GameManager.EndTurn();
-			else if (command == "pinch" && inGame && words.Length > 1 && float.TryParse(words[1], out float distance)) Host.Pinch(distance);
+			else if (command == "pinch" && inGame && !float.IsNaN(a)) Host.Pinch(a);
 			else if (command == "escape") Host.Escape();
 			else if (command == "wait" && a >= 0) Host.Wait(a);
 			else if (command == "quit") Application.Quit();

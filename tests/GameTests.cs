@@ -39,6 +39,17 @@ public class GameTests
 		Regions[position].AddMultipleDices(dice);
 	}
 
+	/// <summary>Player 0 holds regions 0, 1 and 2, and 47 apart; player 1 the rest; one die each.</summary>
+	internal static void GroupsOfThreeAndOne()
+	{
+		NewGame(2);
+		Board(1, 1);
+		foreach (int position in new int[] { 0, 1, 2, 47 })
+		{
+			Set(position, 0, 1);
+		}
+	}
+
 	internal static int DiceAt(int position)
 	{
 		return Regions[position].m_Dice.GetComponent<Dice>().GetDiceListSize();
@@ -94,7 +105,7 @@ public class GameTests
 			Assert.Equal(Host.Colors[region.GetIndexColor()], region.m_Dice.GetComponent<Dice>().m_Dices[0].GetComponent<SpriteRenderer>().color);
 		}
 		Assert.InRange(hidden, 1, 20);
-		Assert.InRange(System.Math.Max(owned[0], owned[2]) - System.Math.Min(owned[0], owned[2]), 0, 1);
+		Assert.InRange(owned[0] - owned[2], 0, 1);
 		for (int i = 0; i < Host.s_Chips.Length; i++)
 		{
 			Assert.Equal(Host.Colors[i], Host.s_Chips[i].color);
@@ -146,7 +157,7 @@ public class GameTests
 				sums[panel] = int.Parse(Host.s_Panels[panel].m_DicesText.GetComponent<Text>().text);
 				Assert.Equal(faces, sums[panel]);
 			}
-			Assert.Equal(sums[0] / 10 > 0 ? "digit " + sums[0] / 10 : "digit " + sums[0], Sprite(Host.s_GameManager.m_AttackerNumbers[0]));
+			Assert.Equal("digit " + sums[0].ToString()[0], Sprite(Host.s_GameManager.m_AttackerNumbers[0]));
 			Assert.Equal(i == 0, sums[0] > sums[1]);
 			Assert.Equal(i == 0 ? 0 : 1, Regions[target].GetIndexColor());
 			Assert.Equal(i == 0 ? 7 : 8, DiceAt(target));
@@ -159,13 +170,8 @@ public class GameTests
 	[Fact]
 	public void EndOfTurnGivesTheLargestGroupsCountAndPassesTheTurn()
 	{
-		NewGame(2);
 		// Player 1's single dice cannot attack, so only reinforcements change the board.
-		Board(1, 1);
-		Set(0, 0, 1);
-		Set(1, 0, 1);
-		Set(2, 0, 1);
-		Set(47, 0, 1);
+		GroupsOfThreeAndOne();
 
 		Host.s_GameManager.EndTurn();
 		Assert.Equal(3, Host.s_RestoreDice.GetDiceCount());

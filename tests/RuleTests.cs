@@ -74,12 +74,7 @@ public class RuleTests
 	[Fact]
 	public void ConnectionCountsAndTheRestorePanelFollowTheLargestGroup()
 	{
-		NewGame(2);
-		Board(1, 1);
-		Set(0, 0, 1);
-		Set(1, 0, 1);
-		Set(2, 0, 1);
-		Set(47, 0, 1);
+		GroupsOfThreeAndOne();
 		Hide(46);
 
 		Assert.Equal(3, Regions[1].CalculateConections3(0));
