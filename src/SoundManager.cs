@@ -18,9 +18,7 @@ public class SoundManager : MonoBehaviour {
 	public void PlayAudioClip(int myAudioIndex)
 	{
 		m_AudioSource.clip = m_AudioClips[myAudioIndex];
-		// This multiplies the current volume, so a factor below 1 lowers the volume further on
-		// every play.
-		m_AudioSource.volume *= m_VolumenFactor;
+		m_AudioSource.volume = m_VolumenFactor;
 		m_AudioSource.Play ();
 	}
 

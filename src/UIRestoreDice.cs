@@ -47,8 +47,7 @@ public class UIRestoreDice : MonoBehaviour {
 
 	public void DeactivateOneRestoreDice()
 	{
-		// The loop stops before index 0, so the first die is never hidden here.
-		for (int i = m_Dices.Length - 1; i > 0; i--)
+		for (int i = m_Dices.Length - 1; i >= 0; i--)
 		{
 			if (m_Dices[i].activeSelf)
 			{

@@ -135,6 +135,7 @@ public class GameTests
 	{
 		NewGame(2);
 		Board(1, 1);
+		SoundManager.m_VolumenFactor = 0.5f;
 		// 8 dice against 1 always capture; 2 against 8 all but never do.
 		int[,] attacks = { { 0, 8, 1, 1 }, { 16, 2, 17, 8 } };
 		for (int i = 0; i < 2; i++)
@@ -165,6 +166,9 @@ public class GameTests
 			Assert.Equal(-1, GameManager.m_CurrentTurnOrigin);
 			Assert.False(GameManager.m_IsActiveTurn);
 		}
+		SoundManager.m_VolumenFactor = 1;
+		// Each attack's clip plays at the factor, not at the factor once more for every play.
+		Assert.Equal(0.5f, Host.s_GameManager.m_SoundManager.GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]
@@ -175,6 +179,9 @@ public class GameTests
 
 		Host.s_GameManager.EndTurn();
 		Assert.Equal(3, Host.s_RestoreDice.GetDiceCount());
+		// Each die handed out leaves the panel, the last one too, before the next turn clears it.
+		Host.Wait(0.7f);
+		Assert.Equal(0, Host.s_RestoreDice.GetDiceCount());
 		Host.Settle();
 		Assert.Equal(7, Total(0));
 		Assert.Equal(88, Total(1));
