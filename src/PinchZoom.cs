@@ -33,20 +33,8 @@ public class PinchZoom : MonoBehaviour {
 			Vector2 touchOnePrevPos = touchOne.position - touchOne.deltaPosition;
 			
 			// Find the magnitude of the vector (the distance) between the touches in each frame.
-			float prevTouchDeltaMag;
-			{
-				Vector2 tmpVec = touchZeroPrevPos - touchOnePrevPos;
-				
-				prevTouchDeltaMag = tmpVec.magnitude;
-			}
-			
-			// Find the magnitude of the vector (the distance) between the touches in each frame.
-			float touchDeltaMag;
-			{
-				Vector2 tmpVec = touchZero.position - touchOne.position;
-				
-				touchDeltaMag = tmpVec.magnitude;
-			}
+			float prevTouchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
+			float touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
 			
 			// Find the difference in the distances between each frame.
 			float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
