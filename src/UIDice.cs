@@ -163,10 +163,8 @@ public class UIDice : MonoBehaviour {
 	{
 		for (int i = 0; i < diceValues.Length; i++)
 		{
-			Sprite tmp = new Sprite();
 			// Dice values are 1 to 6 and map to sprite indices 0 to 5.
-			tmp = GameManager.s_DiceTextures[diceValues[i]-1];
-			m_Dices[i].GetComponent<Image>().sprite = tmp;
+			m_Dices[i].GetComponent<Image>().sprite = GameManager.s_DiceTextures[diceValues[i]-1];
 		}
 	}
 }
