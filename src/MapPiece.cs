@@ -517,9 +517,7 @@ public class MapPiece : MonoBehaviour {
 	{
 		float inProb = 0;
 		int attacker = 0;
-		int defender = 0;
-
-		defender = LookForNeighbor(ref inProb, ref attacker);
+		int defender = LookForNeighbor(ref inProb, ref attacker);
 
 		Debug.Log("name: " + this.name + "  " + inProb + "  " + attacker + " " + defender);
 	}
