@@ -350,9 +350,6 @@ public class MapPiece : MonoBehaviour {
 			attacker = m_ArrayPosition;
 		}
 
-		// If no neighbour is examined, tmpProbability simply keeps this region's own score.
-		tmpProbability = currentProbability;
-
 		for (int i = 0; i < m_PiecesAround.Length; i++)
 		{
 			if (m_PiecesAround[i].activeSelf)
